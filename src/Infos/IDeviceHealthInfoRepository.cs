@@ -1,0 +1,8 @@
+using System;
+using Volo.Abp.Domain.Repositories;
+
+namespace Zalvotia.Ics.DeviceHealth.Infos;
+
+public interface IDeviceHealthInfoRepository : IRepository<DeviceHealthInfo, Guid>
+{
+}

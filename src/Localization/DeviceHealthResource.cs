@@ -1,0 +1,5 @@
+namespace Zalvotia.Ics.DeviceHealth.Localization;
+
+public class DeviceHealthResource
+{
+}
