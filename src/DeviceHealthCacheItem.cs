@@ -1,0 +1,9 @@
+using System;
+
+namespace Zalvotia.Ics.DeviceHealth;
+
+public class DeviceHealthCacheItem
+{
+    public DateTime? LastRecordTime { get; set; }
+    public DateTime? LastHeartbeatTime { get; set; }
+}
