@@ -1,5 +1,5 @@
-// Stand-in for ABP's Ddd.Domain, Ddd.Application(.Contracts) and AutoMapper, not served here: the members this module
-// calls; entities kept in memory. No sign-in service: every call is granted, policy names kept for a host.
+// Stand-in for ABP's Ddd.Domain, Ddd.Application(.Contracts) and AutoMapper, not served here; entities kept in memory.
+// No sign-in service: every call is granted, policy names kept for a host.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -118,18 +118,15 @@ namespace Volo.Abp.Application
 {
     public class AbpDddApplicationModule : AbpModule
     {
-        // Microsoft's container injects no properties.
         public override void PostConfigureServices(ServiceConfigurationContext context)
         {
             foreach (var service in context.Services.Where(s => typeof(ApplicationService).IsAssignableFrom(s.ImplementationType)).ToList())
-            {
                 context.Services.Replace(ServiceDescriptor.Describe(service.ServiceType, provider =>
                 {
                     var applicationService = (ApplicationService)ActivatorUtilities.CreateInstance(provider, service.ImplementationType);
                     applicationService.ServiceProvider = provider;
                     return applicationService;
                 }, service.Lifetime));
-            }
         }
     }
 }

@@ -1,6 +1,7 @@
 using Zalvotia.Ics.DeviceHealth.Infos.Dtos;
 using System;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.Application.Services;
@@ -27,6 +28,7 @@ public class DeviceHealthInfoAppService : CrudAppService<
 
     private readonly IDeviceHealthInfoRepository _repository;
     private readonly IDeviceHealthCheckService _deviceHealthCheckService;
+    private static readonly SemaphoreSlim CreateLock = new(1, 1);
 
     public DeviceHealthInfoAppService(IDeviceHealthInfoRepository repository, IDeviceHealthCheckService deviceHealthCheckService) : base(repository)
     {
@@ -58,24 +60,31 @@ public class DeviceHealthInfoAppService : CrudAppService<
     {
         // Registers an unknown device on first sight, with all timeouts and alarm intervals at
         // zero and IsActive false, so a newly registered device stays inactive until its settings
-        // are edited. The existence check and the create are separate calls, so two concurrent
-        // calls for the same new id can both reach CreateAsync.
-        if (!await _repository.AnyAsync(_ => _.Id == id))
-            return await CreateAsync(new CreateDeviceHealthInfoDto
-            {
-                Id = id,
-                DeviceType = deviceType,
-                DeviceNo = deviceNo,
-                DeviceName = deviceName,
-                RecordTimeoutMinutes = 0,
-                RecordTimeoutAlarmInterval = 0,
-                HeartbeatTimeoutMinutes = 0,
-                HeartbeatTimeoutAlarmInterval = 0,
-                IsActive = false,
-                Remark = ""
-            });
+        // are edited.
+        await CreateLock.WaitAsync();
+        try
+        {
+            if (!await _repository.AnyAsync(_ => _.Id == id))
+                return await CreateAsync(new CreateDeviceHealthInfoDto
+                {
+                    Id = id,
+                    DeviceType = deviceType,
+                    DeviceNo = deviceNo,
+                    DeviceName = deviceName,
+                    RecordTimeoutMinutes = 0,
+                    RecordTimeoutAlarmInterval = 0,
+                    HeartbeatTimeoutMinutes = 0,
+                    HeartbeatTimeoutAlarmInterval = 0,
+                    IsActive = false,
+                    Remark = ""
+                });
 
-        return await GetAsync(id);
+            return await GetAsync(id);
+        }
+        finally
+        {
+            CreateLock.Release();
+        }
     }
     /// <summary>
     /// Adds the live record and heartbeat times from the health-check cache to every DTO this
