@@ -11,8 +11,8 @@ public class DeviceHealthApplicationAutoMapperProfile : Profile
         // The two heartbeat and record times are ignored here, so they stay at their defaults
         // unless set after mapping.
         CreateMap<DeviceHealthInfo, DeviceHealthInfoDto>()
-            .ForMember(_ => _.LastHeartbeatTime, opts => opts.Ignore())
-            .ForMember(_ => _.LastRecordTime, opts => opts.Ignore());
+            .ForMember(x => x.LastHeartbeatTime, opts => opts.Ignore())
+            .ForMember(x => x.LastRecordTime, opts => opts.Ignore());
         // MemberList.Source validates that every input field has a destination, not that every
         // entity member is filled.
         CreateMap<CreateDeviceHealthInfoDto, DeviceHealthInfo>(MemberList.Source);

@@ -64,7 +64,7 @@ public class DeviceHealthInfoAppService : CrudAppService<
         await CreateLock.WaitAsync();
         try
         {
-            if (!await _repository.AnyAsync(_ => _.Id == id))
+            if (!await _repository.AnyAsync(x => x.Id == id))
                 return await CreateAsync(new CreateDeviceHealthInfoDto
                 {
                     Id = id,
